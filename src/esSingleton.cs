@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace dorneRen
+{
+    public class esSingleton<T> where T : class, new()
+    {
+        public static readonly T instance = new T();
+    }
+}
