@@ -292,7 +292,7 @@ public class mTypeBase {
 	private void setCheckValue( byte[] val ) {
 		// 1byte 배열 길이를 생성한다(검증 배열)
 		mUtils.eDetectLevel plevel = mUtils.getDetectLevel();
-		if ( plevel == mUtils.eDetectLevel.NONE ) return;
+		if ( plevel == mUtils.eDetectLevel.LEVEL_0 ) return;
 		
 		if ( _check == null ) _check = new byte[INDEX_MAX];
 
