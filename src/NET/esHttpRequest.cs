@@ -1,7 +1,8 @@
 /*
  * Keeps one backend request's base address, sub-path, parameters and files on its own game object
- * and reports the outcome through eSuccess or eFail. request() only checks that a URL can be built
- * and resets _waitTime. requestResult is the single exit: it turns a result code into an event and
+ * and reports the outcome through eSuccess or eFail. request() checks that a URL can be built, resets
+ * _waitTime and starts the transfer, which Update() follows until it is done or _timeOut passes.
+ * requestResult is the single exit: it turns a result code into an event and
  * then removes the object. Outside the editor the object is removed at once. In the editor it is
  * removed at once only with auto-detach; otherwise an esTimer destroys it after _autoDetachTime,
  * so its debug fields can still be inspected.
@@ -74,9 +75,25 @@ public class esHttpRequest : MonoBehaviour
 
 
 
+	private WWW _www = null;
+
 	void Update()
 	{
-
+		if(_www == null) return;
+		WWW www = _www;
+		_waitTime += Time.deltaTime;
+		if(www.isDone)
+		{
+			_www = null;
+			if(string.IsNullOrEmpty(www.error)) requestResult(www.text, www.texture, esHttpConstans.eHttpError.SUCCESS, null);
+			else requestResult(www.text, null, esHttpConstans.eHttpError.FAIL, www.error);
+		}
+		else if(_waitTime > _timeOut)
+		{
+			_www = null;
+			www.Dispose();
+			requestResult(null, null, esHttpConstans.eHttpError.TIME_OUT, getRequestUrl());
+		}
 	}
 
 	/// <summary>
@@ -182,6 +199,16 @@ public class esHttpRequest : MonoBehaviour
 		}
 
 		_waitTime = 0;
+		if(_method == esHttpConstans.eMethod.GET)
+		{
+			_www = new WWW(esHttpConstans.makeUrl(url, getAppendKeyValue()));
+			return true;
+		}
+
+		WWWForm form = new WWWForm();
+		foreach(esHttpConstans.esHttpParam d in _parameters) form.AddField(d.key, d.data);
+		foreach(esHttpConstans.esHttpParam d in _files) form.AddBinaryData(d.key, System.IO.File.ReadAllBytes(d.data), System.IO.Path.GetFileName(d.data));
+		_www = new WWW(url, form);
 		return true;
 	}
 
