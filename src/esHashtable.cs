@@ -253,6 +253,7 @@ namespace dorneRen
                     printArray((ArrayList)entry.Value, ref step);
                 }
             }
+            step -= 4;
 
             if(start) Debug.Log("--------------------- END");
         }
@@ -284,6 +285,7 @@ namespace dorneRen
                     printArray((ArrayList)each, ref step);
                 }
             }
+            step -= 4;
         }
     }
 }

@@ -18,10 +18,9 @@ namespace dorneRen
 							Debug.LogError("Problem during the creation of " + typeof(T));
 						}
 					}
+					else _instance.Init();
 
 					DontDestroyOnLoad(_instance.gameObject);
-
-					_instance.Init();
 				}
 
 				return _instance;

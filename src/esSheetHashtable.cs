@@ -145,7 +145,7 @@ namespace dorneRen
             foreach(DictionaryEntry entry in rows)
             {
                 var row = (ArrayList)entry.Value;
-                if(null == row || row.Count <= cidx) continue;
+                if(null == row || row.Count <= cidx || row.Count <= oidx) continue;
 
                 //int, enum이 존재하기 때문에 적합한 비교 형식이 필요
                 var value = convert<object>(row[cidx]);

@@ -62,9 +62,9 @@ namespace dorneRen.NET
                 if (sb.Length > 0)
                     sb.Append("&");
 
-                sb.Append(param.key);
+                sb.Append(Uri.EscapeDataString(param.key));
                 sb.Append("=");
-                sb.Append(param.data);
+                sb.Append(Uri.EscapeDataString(param.data));
             }
 
             return sb.ToString();

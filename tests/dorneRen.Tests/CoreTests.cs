@@ -41,7 +41,7 @@ namespace dorneRen.Tests
 
             var made = MadeSingleton.instance;
             Assert.Equal("[Singleton]" + typeof(MadeSingleton), made.gameObject.name);
-            Assert.True(made.inits > 0);
+            Assert.Equal(1, made.inits);
             Assert.Same(made, MadeSingleton.instance);
             UnityEngine.Object.DestroyImmediate(live);
         }

@@ -252,6 +252,8 @@ namespace dorneRen.Tests
             Assert.Equal("u", esHttpConstans.makeUrl("u", ""));
             Assert.Equal("u?nick=y", esHttpConstans.makeUrl("u", request.parameters));
             Assert.Equal("", esHttpConstans.makeParams(null));
+            request.addParams("q", "a&b=c d");
+            Assert.Equal("nick=y&q=a%26b%3Dc%20d", request.getAppendKeyValue());
             Assert.Equal("[TIME_OUT]m", esHttpConstans.makeErrorMessage(esHttpConstans.eHttpError.TIME_OUT, "m"));
             Assert.Equal("POST", esHttpConstans.methodString(esHttpConstans.eMethod.POST));
             Assert.Equal("GET", esHttpConstans.methodString(esHttpConstans.eMethod.GET));

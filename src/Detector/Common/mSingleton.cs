@@ -15,8 +15,9 @@ namespace dorneRen.Detector.Common
             {
                 if (_instance == null)
                 {
-                    _instance = System.Activator.CreateInstance<T>();
-                    _instance.initInstance();
+                    T instance = System.Activator.CreateInstance<T>();
+                    instance.initInstance();
+                    _instance = instance;
                 }
             }
 

@@ -114,6 +114,7 @@ public class mHashtable : Hashtable {
 			Debug.Log( string.Format( "{0}{1}={2} : {3}", s, de.Key, de.Value, de.Value.GetType().ToString() ) );
 			if ( de.Value.GetType() == typeof(Hashtable) || de.Value.GetType() == typeof(mHashtable) ) printTable( (Hashtable) de.Value, ref step );
 		}
+		step -= 4;
 		
 		if ( pp ) Debug.Log( "--------------------- END" );
 	}
