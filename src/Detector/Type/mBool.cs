@@ -21,7 +21,7 @@ public class mBool : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mBool( bool v ) { return new mBool( v ); }
 	public static implicit operator bool( mBool v ) { return (bool) v.Value; }
-	public int 		CompareTo( object value )	{ return ((bool) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((bool) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( bool value )		{ return ((bool) Value).CompareTo( value ); }
 }// end of class mBool
 

@@ -21,7 +21,7 @@ public class mByte : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mByte( byte v ) { return new mByte( v ); }
 	public static implicit operator byte( mByte v ) { return (byte) v.Value; }
-	public int 		CompareTo( object value )	{ return ((byte) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((byte) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( byte value )		{ return ((byte) Value).CompareTo( value ); }
 }// end of class mByte
 

@@ -21,7 +21,7 @@ public class mChar : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mChar( char v ) { return new mChar( v ); }
 	public static implicit operator char( mChar v ) { return (char) v.Value; }
-	public int 		CompareTo( object value )	{ return ((char) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((char) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( char value )		{ return ((char) Value).CompareTo( value ); }
 }// end of class mChar
 

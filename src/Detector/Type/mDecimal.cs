@@ -42,7 +42,7 @@ public class mDecimal : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mDecimal( decimal v ) { return new mDecimal( v ); }
 	public static implicit operator decimal( mDecimal v ) { return (decimal) v.Value; }
-	public int 		CompareTo( object value )	{ return ((decimal) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((decimal) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( decimal value )	{ return ((decimal) Value).CompareTo( value ); }
 }// end of class mDecimal
 

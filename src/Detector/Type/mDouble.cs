@@ -21,7 +21,7 @@ public class mDouble : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mDouble( double v ) { return new mDouble( v ); }
 	public static implicit operator double( mDouble v ) { return (double) v.Value; }
-	public int 		CompareTo( object value )	{ return ((double) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((double) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( double value )	{ return ((double) Value).CompareTo( value ); }
 }// end of class mDouble
 

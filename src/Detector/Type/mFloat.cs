@@ -21,7 +21,7 @@ public class mFloat : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mFloat( float v ) { return new mFloat( v ); }
 	public static implicit operator float( mFloat v ) { return (float) v.Value; }
-	public int 		CompareTo( object value )	{ return ((float) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((float) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( float value )	{ return ((float) Value).CompareTo( value ); }
 }// end of class mFloat
 

@@ -21,7 +21,7 @@ public class mInt : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mInt( int v ) 	{ return new mInt( v ); }
 	public static implicit operator int( mInt v ) 	{ return (int) v.Value; }
-	public int 		CompareTo( object value )	{ return ((int) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((int) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( int value )		{ return ((int) Value).CompareTo( value ); }
 }// end of class mInt
 

@@ -21,7 +21,7 @@ public class mLong : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mLong( long v ) { return new mLong( v ); }
 	public static implicit operator long( mLong v ) { return (long) v.Value; }
-	public int 		CompareTo( object value )	{ return ((long) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((long) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( long value )		{ return ((long) Value).CompareTo( value ); }
 }// end of class mLong
 

@@ -21,7 +21,7 @@ public class mSByte : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mSByte( sbyte v ) { return new mSByte( v ); }
 	public static implicit operator sbyte( mSByte v ) { return (sbyte) v.Value; }
-	public int 		CompareTo( object value )	{ return ((sbyte) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((sbyte) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( sbyte value )	{ return ((sbyte) Value).CompareTo( value ); }
 }// end of class mSByte
 

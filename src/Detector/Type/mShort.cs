@@ -21,7 +21,7 @@ public class mShort : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mShort( short v )	{ return new mShort( v ); }
 	public static implicit operator short( mShort v ) 	{ return (short) v.Value; }
-	public int 		CompareTo( object value )	{ return ((short) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((short) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( short value )	{ return ((short) Value).CompareTo( value ); }
 }// end of class mShort
 

@@ -26,7 +26,7 @@ public class mString : mTypeBase {
 	public static implicit operator string( mString v ) { return (string) v.Value; }
 	public int 		Length						{ get { return ((string) Value).Length; } }
 	public object 	Clone()						{ return ((string) Value).Clone(); }
-	public int 		CompareTo( object value )	{ return ((string) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((string) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( string strB )	{ return ((string) Value).CompareTo( strB ); }
 	public bool 	Contains( string value )	{ return ((string) Value).Contains( value ); }
 	public void 	CopyTo( int sourceIndex, char[] destination, int destinationIndex, int count ) {

@@ -34,6 +34,8 @@ public class mTypeBase {
 	// Value
 	//
 	public object Value { get { return decrypt(); } }
+	// 보호 값이면 그 원래 값을, 아니면 그대로 돌려준다 (CompareTo( object ) 용)
+	protected static object valueOf( object v ) { return v is mTypeBase ? ((mTypeBase) v).Value : v; }
 	
 	///////////////////////////////////////////////////////////////////////////
 	// ToString

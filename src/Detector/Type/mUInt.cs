@@ -21,7 +21,7 @@ public class mUInt : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mUInt( uint v ) { return new mUInt( v ); }
 	public static implicit operator uint( mUInt v ) { return (uint) v.Value; }
-	public int 		CompareTo( object value )	{ return ((uint) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((uint) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( uint value )	{ return ((uint) Value).CompareTo( value ); }
 }// end of class mUInt
 

@@ -21,7 +21,7 @@ public class mULong : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mULong( ulong v ) { return new mULong( v ); }
 	public static implicit operator ulong( mULong v ) { return (ulong) v.Value; }
-	public int 		CompareTo( object value )	{ return ((ulong) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((ulong) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( ulong value )	{ return ((ulong) Value).CompareTo( value ); }
 }// end of class mULong
 

@@ -21,7 +21,7 @@ public class mUShort : mTypeBase {
 	// 형변환 연산자
 	public static implicit operator mUShort( ushort v ) 	{ return new mUShort( v ); }
 	public static implicit operator ushort( mUShort v ) 	{ return (ushort) v.Value; }
-	public int 		CompareTo( object value )	{ return ((ushort) Value).CompareTo( value is mTypeBase ? ((mTypeBase) value).Value : value ); }
+	public int 		CompareTo( object value )	{ return ((ushort) Value).CompareTo( valueOf( value ) ); }
 	public int 		CompareTo( ushort value )	{ return ((ushort) Value).CompareTo( value ); }
 }// end of class mUShort
 
