@@ -13,7 +13,7 @@ public class mBool : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mBool( bool v ) 	{ encrypt( BitConverter.GetBytes( (bool) v ) ); }
+	public mBool( bool v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.BOOL; }
 	protected override object convertType( byte[] d )	{ return BitConverter.ToBoolean( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.Boolean; }

@@ -13,7 +13,7 @@ public class mChar : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mChar( char v ) 	{ encrypt( BitConverter.GetBytes( (char) v ) ); }
+	public mChar( char v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.CHAR; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToChar( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.Char; }

@@ -13,7 +13,7 @@ public class mDouble : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mDouble( double v ) 	{ encrypt( BitConverter.GetBytes( (double) v ) ); }
+	public mDouble( double v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.DOUBLE; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToDouble( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.Double; }

@@ -13,7 +13,7 @@ public class mFloat : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mFloat( float v ) 	{ encrypt( BitConverter.GetBytes( (float) v ) ); }
+	public mFloat( float v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.FLOAT; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToSingle( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.Single; }

@@ -13,7 +13,7 @@ public class mInt : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mInt( int v ) 	{ encrypt( BitConverter.GetBytes( (int) v ) ); }
+	public mInt( int v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.INT; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToInt32( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.Int32; }

@@ -13,7 +13,7 @@ public class mLong : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mLong( long v ) 	{ encrypt( BitConverter.GetBytes( (long) v ) ); }
+	public mLong( long v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.LONG; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToInt64( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.Int64; }

@@ -13,7 +13,7 @@ public class mShort : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mShort( short v ) 	{ encrypt( BitConverter.GetBytes( (short) v ) ); }
+	public mShort( short v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.SHORT; }
 	protected override object convertType( byte[] d )	{ return BitConverter.ToInt16( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.Int16; }

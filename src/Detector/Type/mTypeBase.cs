@@ -186,7 +186,7 @@ public class mTypeBase {
 		if ( !source_xor_check ) {
 			encrypt( decryptValueByte() );
             esHashtable t = new esHashtable();
-            t.add( "message", "Checksum value suspected hacking. Your data have not the possibility of recovery." );
+            t.add( mHackEvent.KEY_MESSAGE, "Checksum value suspected hacking. Your data have not the possibility of recovery." );
 			mHackEvent.getInstance().notify(t);
 			
 			return true;
@@ -196,7 +196,7 @@ public class mTypeBase {
 			if ( !value_xor_check ) {
 				encrypt( decryptValueByte() );
                 esHashtable t = new esHashtable();
-                t.add( "message", "Source value suspected hacking. Your data can not restore." );
+                t.add( mHackEvent.KEY_MESSAGE, "Source value suspected hacking. Your data can not restore." );
 				mHackEvent.getInstance().notify(t);
 				
 				return true;
@@ -207,14 +207,14 @@ public class mTypeBase {
 			if ( !value_xor_check && !temp_xor_check ) {
 				encrypt( decryptValueByte() );
                 esHashtable t = new esHashtable();
-                t.add( "message", "Source & Temporary value suspected hacking. Your data can not restore." );
+                t.add( mHackEvent.KEY_MESSAGE, "Source & Temporary value suspected hacking. Your data can not restore." );
 				mHackEvent.getInstance().notify(t);
 				
 				return true;
 			} else if ( value_xor_check && !temp_xor_check ) {
 				encrypt( decryptValueByte() );
                 esHashtable t = new esHashtable();
-                t.add( "message", "Temporary value suspected hacking. Your data was restored from source value." );
+                t.add( mHackEvent.KEY_MESSAGE, "Temporary value suspected hacking. Your data was restored from source value." );
 				mHackEvent.getInstance().notify(t);
 				
 				return true;
@@ -222,7 +222,7 @@ public class mTypeBase {
 				if ( temp_xor_check ) {
 					encrypt( decryptTempByte() );
                     esHashtable t = new esHashtable();
-                    t.add( "message", "Source value suspected hacking. Your data was restored from temporary value." );
+                    t.add( mHackEvent.KEY_MESSAGE, "Source value suspected hacking. Your data was restored from temporary value." );
 					mHackEvent.getInstance().notify(t);
 					
 					return true;
@@ -283,7 +283,7 @@ public class mTypeBase {
 	//
 	private byte getSystemRandomValue() {
 		// 지금 시간값으로 랜덤 함수 초기화
-		System.Random r = new System.Random( (int) System.DateTime.Now.Ticks & (int) 0x0000ffff );
+		System.Random r = new System.Random( (int) System.DateTime.Now.Ticks & 0x0000ffff );
 		return (byte) ( r.Next( 1, 255 ) );
 	}
 

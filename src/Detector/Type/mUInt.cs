@@ -13,7 +13,7 @@ public class mUInt : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mUInt( uint v ) 	{ encrypt( BitConverter.GetBytes( (uint) v ) ); }
+	public mUInt( uint v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.UINT; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToUInt32( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.UInt32; }

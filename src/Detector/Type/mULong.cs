@@ -13,7 +13,7 @@ public class mULong : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mULong( ulong v ) 	{ encrypt( BitConverter.GetBytes( (ulong) v ) ); }
+	public mULong( ulong v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.ULONG; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToUInt64( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.UInt64; }

@@ -13,7 +13,7 @@ public class mUShort : mTypeBase {
 	///////////////////////////////////////////////////////////////////////////
 	// Convert
 	//
-	public mUShort( ushort v ) 	{ encrypt( BitConverter.GetBytes( (ushort) v ) ); }
+	public mUShort( ushort v ) 	{ encrypt( BitConverter.GetBytes( v ) ); }
 	protected override mUtils.eType 	getType() 		{ return mUtils.eType.USHORT; }
 	protected override object convertType( byte[] d ) 	{ return BitConverter.ToUInt16( d, 0 ); }
 	public override TypeCode GetTypeCode() { return TypeCode.UInt16; }
