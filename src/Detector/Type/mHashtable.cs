@@ -25,8 +25,7 @@ public class mHashtable : Hashtable {
 		case TypeCode.Object: {
 			try {
 				result = (T) this[key];
-			} catch( InvalidCastException ie ) {
-				ie.GetType();
+			} catch( InvalidCastException ) {
 				result = changeValue<T>( this[key] );
 			}
 		} break;
@@ -103,8 +102,8 @@ public class mHashtable : Hashtable {
 	}
 	
 	public static void printTable( Hashtable table, ref int step ) {
-		bool pp = false;
-		if ( step == 0 ) { 	pp = true; Debug.Log( "--------------------- START" ); }
+		bool start = false;
+		if ( step == 0 ) { 	start = true; Debug.Log( "--------------------- START" ); }
 		
 		string s = "";
 		for( int i=0; i < step; ++i ) s += " ";
@@ -116,7 +115,7 @@ public class mHashtable : Hashtable {
 		}
 		step -= 4;
 		
-		if ( pp ) Debug.Log( "--------------------- END" );
+		if ( start ) Debug.Log( "--------------------- END" );
 	}
 }// end of class mHashtable
 
