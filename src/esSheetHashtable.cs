@@ -119,15 +119,15 @@ namespace dorneRen
                 orders.add(entry.Key.ToString(), row[colIdx]);
             }
 
-            var times = new string[orders.Count];
-            orders.Keys.CopyTo(times, 0);
-            var keys = new object[orders.Count];
-            orders.Values.CopyTo(keys, 0);
+            var rowKeys = new string[orders.Count];
+            orders.Keys.CopyTo(rowKeys, 0);
+            var orderValues = new object[orders.Count];
+            orders.Values.CopyTo(orderValues, 0);
 
-            System.Array.Sort(keys, times);
+            System.Array.Sort(orderValues, rowKeys);
 
-            if(false == asc) System.Array.Reverse(times);
-            return new ArrayList(times);
+            if(false == asc) System.Array.Reverse(rowKeys);
+            return new ArrayList(rowKeys);
         }
 
         public override ArrayList getRowKeyListOrder(string categoryColId, object categoryValue, string orderColId, bool asc)
@@ -154,15 +154,15 @@ namespace dorneRen
                 orders.add(entry.Key.ToString(), row[oidx]);
             }
 
-            var times = new string[orders.Count];
-            orders.Keys.CopyTo(times, 0);
-            var keys = new object[orders.Count];
-            orders.Values.CopyTo(keys, 0);
+            var rowKeys = new string[orders.Count];
+            orders.Keys.CopyTo(rowKeys, 0);
+            var orderValues = new object[orders.Count];
+            orders.Values.CopyTo(orderValues, 0);
 
-            System.Array.Sort(keys, times);
+            System.Array.Sort(orderValues, rowKeys);
 
-            if(false == asc) System.Array.Reverse(times);
-            return new ArrayList(times);
+            if(false == asc) System.Array.Reverse(rowKeys);
+            return new ArrayList(rowKeys);
         }
 
         private bool equalsValue(object value1, object value2)
@@ -192,15 +192,15 @@ namespace dorneRen
             var idEntries = getKeys(null);
             if(null == idEntries || idEntries.Count <= 0) return null;
 
-            var types = new string[idEntries.Count];
-            idEntries.Keys.CopyTo(types, 0);
+            var colIds = new string[idEntries.Count];
+            idEntries.Keys.CopyTo(colIds, 0);
 
             var idxs = new object[idEntries.Count];
             idEntries.Values.CopyTo(idxs, 0);
 
-            System.Array.Sort(idxs, types);
+            System.Array.Sort(idxs, colIds);
 
-            return types;
+            return colIds;
         }
 
         public override string getColumnKey(int index)
