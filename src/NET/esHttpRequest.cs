@@ -307,7 +307,7 @@ public class esHttpRequest : MonoBehaviour
 		httpObj.AddComponent<T>();
 		T pT = httpObj.GetComponent<T>();
 		pT.setAutoDetach(autoDetach);
-		return httpObj.GetComponent<T>();
+		return pT;
 	}
 
 	protected void detachHttpObject()

@@ -90,9 +90,7 @@ public class esHttpSvrBase : MonoBehaviour
 			Debug.LogWarning("Not found root game object.("+this.gameObject.name+")");
 			return null;
 		}
-		T htps = rootObj.GetComponentInChildren<T>();
-		if(htps == null) return null;
-		return htps;
+		return rootObj.GetComponentInChildren<T>();
 	}
 
 	public void successHttp(object data)
@@ -163,7 +161,7 @@ public class esHttpSvrBase : MonoBehaviour
 		{
 			objT.useDebug = false;
 		}
-		return request(objT as esHttpRequest);
+		return request(objT);
 	}
 	
 	/// <summary>
