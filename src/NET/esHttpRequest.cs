@@ -304,8 +304,7 @@ public class esHttpRequest : MonoBehaviour
 	{
 		GameObject httpObj = new GameObject(name);
 		if(root != null) httpObj.transform.parent = root.transform;
-		httpObj.AddComponent<T>();
-		T pT = httpObj.GetComponent<T>();
+		T pT = httpObj.AddComponent<T>();
 		pT.setAutoDetach(autoDetach);
 		return pT;
 	}
